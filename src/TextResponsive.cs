@@ -17,13 +17,13 @@ public class TextResponsive : MonoBehaviour
 	{
 		GUI.skin = Resources.Load("skinMenu") as GUISkin;
 		customSkin = GUI.skin;
-		if (PlayerPrefs.GetString("Language") == "Chinese")
+		if (PlayerPrefs.GetString("lang") == "Chinese")
 		{
-			customSkin.button.font = Resources.Load("Chinese.ttf") as Font;
+			customSkin.button.font = Resources.Load("Chinese") as Font;
 		}
-		else if (PlayerPrefs.GetString("Language") == "Japanese")
+		else if (PlayerPrefs.GetString("lang") == "Japanese")
 		{
-			customSkin.button.font = Resources.Load("Japanese2.ttf") as Font;
+			customSkin.button.font = Resources.Load("Japanese2") as Font;
 		}
 		// On a 1500 px wide screen this gives marge 100 and textSize 60, so labels 72, buttons
 		// padded 25 left and right, 12 top and bottom.

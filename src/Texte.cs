@@ -44,6 +44,7 @@ public partial class Texte : MonoBehaviour
 	public int chapitre;
     public List<Color> couleurs = new List<Color>();
 	public object fontlight;
+	private GameObject[] groupes;
 
 	public virtual void Start()
 	{
@@ -179,6 +180,26 @@ public partial class Texte : MonoBehaviour
 		effaceObjets();
 	}
 
+	/// <summary>
+	/// Only the current chapter's pictures ("image-" + chapitre) show and take clicks. GameObject.Find
+	/// sees active objects only, so the six groups are kept from the first call.
+	/// </summary>
+	public virtual void effaceObjets()
+	{
+		if (groupes == null)
+		{
+			groupes = new GameObject[6];
+			for (int i = 0; i < 6; i++)
+			{
+				groupes[i] = GameObject.Find("image-" + (i + 1));
+			}
+		}
+		for (int i = 0; i < 6; i++)
+		{
+			groupes[i].SetActive(i + 1 == chapitre);
+		}
+	}
+
 	public virtual void ligne(int Nobjet, string Sobjet, int n)
 	{
 		if (Nobjet > -1)
@@ -228,6 +249,13 @@ public partial class Texte : MonoBehaviour
 
 	public virtual IEnumerator change(string texte, bool auto, bool combo)
 	{
+		// A reader's click, and the partner that it hands on, move the element to its next variant
+		// (4 wraps to 0) before anything reads it; a page turn moves none.
+		if (!auto)
+		{
+			int n = (int)this.GetType().GetField("N" + texte).GetValue(this);
+			this.GetType().GetField("N" + texte).SetValue(this, n < 4 ? n + 1 : 0);
+		}
 		// Non-decor objects are looked up under "image-" plus the chapter number.
 		GameObject objet = findObjet(texte, chapitre);
 		// combo calls only follow the link to the paired object, without touching its transform or
@@ -290,6 +318,7 @@ public partial class Texte : MonoBehaviour
 				objet.renderer.material.mainTexture = ((Texture)(Resources.Load("image-" + chapitre + "/" + texte)));
 			}
 			HOTween.To(objet.transform, 0.5f, "localScale", scriptImage.baseScale);
+			scriptImage.entraindechanger = false;
 		}
 		else
 		{
