@@ -258,8 +258,8 @@ public partial class Texte : MonoBehaviour
 		}
 		// Non-decor objects are looked up under "image-" plus the chapter number.
 		GameObject objet = findObjet(texte, chapitre);
-		// combo calls only follow the link to the paired object, without touching its transform or
-		// texture.
+		// combo calls only move the paired element, without touching its transform or texture, and
+		// follow no further link.
 		if (!combo)
 		{
 			float delay = 0;
@@ -284,7 +284,7 @@ public partial class Texte : MonoBehaviour
 			yield return new WaitForSeconds(delay);
 			Image scriptImage = ((Image)(objet.GetComponent(typeof(Image))));
 			// Reset to the pose captured in Image.Awake so repeated clicks do not build up.
-			objet.transform.localPosition = scriptImage.basePosition;
+			objet.transform.position = scriptImage.basePosition;
 			objet.transform.rotation = scriptImage.baseRotation;
 			objet.transform.localScale = scriptImage.baseScale;
 			if (auto && objet == GameObject.Find("decor"))
@@ -293,20 +293,8 @@ public partial class Texte : MonoBehaviour
 				objet.transform.rotation = Quaternion.Euler(0, 0, 0.6f);
 				objet.transform.position = new Vector3(3, 4, -3);
 			}
-			int chapanterieur = chapitre;
 			UnityEngine.Debug.Log(auto);
-			// chapitre is overridden only while testImageLie picks linked objects, then restored,
-			// because texture paths below need the real chapter.
-			if (auto)
-			{
-				chapitre = 6 - Npoucet / 5;
-			}
-			else
-			{
-				chapitre = 1;
-			}
 			testImageLie(texte);
-			chapitre = chapanterieur;
 			if (objet == GameObject.Find("decor"))
 			{
 				// The decor texture comes from e.g. "decor/decor3", others from e.g.
@@ -319,10 +307,6 @@ public partial class Texte : MonoBehaviour
 			}
 			HOTween.To(objet.transform, 0.5f, "localScale", scriptImage.baseScale);
 			scriptImage.entraindechanger = false;
-		}
-		else
-		{
-			testImageLie(texte);
 		}
 	}
 

@@ -187,6 +187,11 @@ public class BookTests
 		Click("image-1/poucet/image");
 		Engine.Wait(0.05f);
 		Assert.Equal(2, texte.Npoucet);
+		Press("SUITE");
+		Press("SUITE");
+		Click("image-3/ogre/image");
+		Engine.Wait(0.05f);
+		Assert.Equal(1, texte.Nogresse);
 	}
 
 	[Fact]
