@@ -24,7 +24,7 @@ public class Image : MonoBehaviour
 	/// </summary>
 	public virtual void Awake()
 	{
-		texte = ((Texte)(GameObject.Find("decor").GetComponent(typeof(Texte))));
+		texte = (Texte)GameObject.Find("decor").GetComponent(typeof(Texte));
 		image = transform.Find("image").gameObject;
 		baseScale = transform.localScale;
 		basePosition = transform.position;
@@ -36,7 +36,7 @@ public class Image : MonoBehaviour
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		// Only a left-button release within 100 units on the child named "image" counts as a
 		// click.
-		if (Input.GetMouseButtonUp(0) && Physics.Raycast(ray, out hit, (float)(100)) && hit.transform.gameObject == image)
+		if (Input.GetMouseButtonUp(0) && Physics.Raycast(ray, out hit, 100) && hit.transform.gameObject == image)
 		{
 			Clic();
 		}
@@ -55,7 +55,7 @@ public class Image : MonoBehaviour
 		{
 			entraindechanger = true;
 			// A stagger of n tenths of a second, e.g. n = 3 waits 0.3 s.
-			float delai = n / (float)(10);
+			float delai = n / 10f;
 			yield return new WaitForSeconds(delai);
 			StartCoroutine(texte.change(gameObject.name, auto, false));
 		}

@@ -25,7 +25,7 @@ public class Text : MonoBehaviour
 			PlayerPrefs.SetString("lang", Application.systemLanguage.ToString());
 		}
 		chargeLesTextes();
-		texteScript = ((Texte)(GameObject.Find("decor").GetComponent(typeof(Texte))));
+		texteScript = (Texte)GameObject.Find("decor").GetComponent(typeof(Texte));
 	}
 
 	/// <summary>

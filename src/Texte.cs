@@ -43,7 +43,7 @@ public partial class Texte : MonoBehaviour
 	public int Ncouronnes;
 	public int chapitre;
     public List<Color> couleurs = new List<Color>();
-	public object fontlight;
+	public Font fontlight;
 	private GameObject[] groupes;
 
 	public virtual void Start()
@@ -53,11 +53,11 @@ public partial class Texte : MonoBehaviour
         // one.
         HOTween.Init(false, false, true);
         HOTween.EnableOverwriteManager(true);
-        couleurs.Add(new Color((float)(0.7), (float)(0.8), (float)(0.4)));
-        couleurs.Add(new Color((float)(1), (float)(0.75), (float)(0.15)));
-        couleurs.Add(new Color((float)(0.8), (float)(0), (float)(0)));
-        couleurs.Add(new Color((float)(0.45), (float)(0.5), (float)(0.75)));
-        couleurs.Add(new Color((float)(0.31), (float)(0.72), (float)(0.75)));
+        couleurs.Add(new Color(0.7f, 0.8f, 0.4f));
+        couleurs.Add(new Color(1, 0.75f, 0.15f));
+        couleurs.Add(new Color(0.8f, 0, 0));
+        couleurs.Add(new Color(0.45f, 0.5f, 0.75f));
+        couleurs.Add(new Color(0.31f, 0.72f, 0.75f));
 		// Starting at 0 and stepping to 1 lets the first page use the same path as every later
 		// page change.
 		chapitre = 0;
@@ -76,7 +76,7 @@ public partial class Texte : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = skin;
-		GUILayout.BeginArea(new Rect((float)(Screen.width / 30), (float)(Screen.height / 100), (float)(Screen.width / 3), (float)(Screen.height / 1.5f)), string.Empty, "Box");
+		GUILayout.BeginArea(new Rect(Screen.width / 30, Screen.height / 100, Screen.width / 3, Screen.height / 1.5f), string.Empty, "Box");
 		switch (chapitre)
 		{
 			case 1:
@@ -140,7 +140,7 @@ public partial class Texte : MonoBehaviour
 				break;
 		}
 		GUIStyle small = new GUIStyle(GUI.skin.label);
-		small.font = ((Font)fontlight);
+		small.font = fontlight;
 		GUILayout.Label(" ");
 		small.fontSize = 30;
 		// Chapter 6 is the last page: it shows FIN instead of SUITE.
@@ -268,7 +268,7 @@ public partial class Texte : MonoBehaviour
 				if (texte != "decor")
 				{
 					// In chapter 2 element changes wait Nbonnets tenths of a second.
-					delay = Nbonnets / (float)(10);
+					delay = Nbonnets / 10f;
 					if (texte == "animal")
 					{
                         // Flattening x and tweening back to 1 gives a flip-in effect for the new
@@ -276,13 +276,13 @@ public partial class Texte : MonoBehaviour
                         Vector3 localScale = objet.transform.localScale;
                         localScale.x = 0;
                         objet.transform.localScale = localScale;
-						objet.transform.Find("image").renderer.material.mainTexture = ((Texture)(Resources.Load(texte + Nanimal)));
+						objet.transform.Find("image").renderer.material.mainTexture = (Texture)Resources.Load(texte + Nanimal);
 						HOTween.To(objet.transform, 0.5f, "localScale", new Vector3(1, 1, 1));
 					}
 				}
 			}
 			yield return new WaitForSeconds(delay);
-			Image scriptImage = ((Image)(objet.GetComponent(typeof(Image))));
+			Image scriptImage = (Image)objet.GetComponent(typeof(Image));
 			// Reset to the pose captured in Image.Awake so repeated clicks do not build up.
 			objet.transform.position = scriptImage.basePosition;
 			objet.transform.rotation = scriptImage.baseRotation;
@@ -293,32 +293,32 @@ public partial class Texte : MonoBehaviour
 				objet.transform.rotation = Quaternion.Euler(0, 0, 0.6f);
 				objet.transform.position = new Vector3(3, 4, -3);
 			}
-			UnityEngine.Debug.Log(auto);
+			Debug.Log(auto);
 			testImageLie(texte);
 			if (objet == GameObject.Find("decor"))
 			{
 				// The decor texture comes from e.g. "decor/decor3", others from e.g.
 				// "image-3/ogre".
-				objet.renderer.material.mainTexture = ((Texture)(Resources.Load("decor/" + texte + chapitre.ToString())));
+				objet.renderer.material.mainTexture = (Texture)Resources.Load("decor/" + texte + chapitre);
 			}
 			else
 			{
-				objet.renderer.material.mainTexture = ((Texture)(Resources.Load("image-" + chapitre + "/" + texte)));
+				objet.renderer.material.mainTexture = (Texture)Resources.Load("image-" + chapitre + "/" + texte);
 			}
 			HOTween.To(objet.transform, 0.5f, "localScale", scriptImage.baseScale);
 			scriptImage.entraindechanger = false;
 		}
 	}
 
-	public virtual GameObject findObjet(object texte, object c)
+	public virtual GameObject findObjet(string texte, int c)
 	{
-		if (object.Equals(texte, "decor"))
+		if (texte == "decor")
 		{
 			return GameObject.Find("decor");
 		}
 		else
 		{
-			return GameObject.Find("image-" + c).transform.Find((string)texte).gameObject;
+			return GameObject.Find("image-" + c).transform.Find(texte).gameObject;
 		}
 	}
 
@@ -326,32 +326,32 @@ public partial class Texte : MonoBehaviour
 	/// Linked pairs: in chapter 1 maison also changes decor; in 3 ogre and ogresse change together;
 	/// in 4 filles and couronnes do.
 	/// </summary>
-	public virtual void testImageLie(object texte)
+	public virtual void testImageLie(string texte)
 	{
 		switch (chapitre)
 		{
 			case 1:
-				if (object.Equals(texte, "maison"))
+				if (texte == "maison")
 				{
 					StartCoroutine(change("decor", false, true));
 				}
 				break;
 			case 3:
-				if (object.Equals(texte, "ogresse"))
+				if (texte == "ogresse")
 				{
 					StartCoroutine(change("ogre", false, true));
 				}
-				else if (object.Equals(texte, "ogre"))
+				else if (texte == "ogre")
 				{
 					StartCoroutine(change("ogresse", false, true));
 				}
 				break;
 			case 4:
-				if (object.Equals(texte, "filles"))
+				if (texte == "filles")
 				{
 					StartCoroutine(change("couronnes", false, true));
 				}
-				else if (object.Equals(texte, "couronnes"))
+				else if (texte == "couronnes")
 				{
 					StartCoroutine(change("filles", false, true));
 				}

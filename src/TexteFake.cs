@@ -23,7 +23,7 @@ public class TexteFake : MonoBehaviour
 	{
 		GUI.skin = skin;
 		GUILayout.FlexibleSpace();
-		GUILayout.BeginArea(new Rect((float)(Screen.width / 30), (float)(Screen.height / 20), (float)(Screen.width / 3), (float)(Screen.height - Screen.height / 20)));
+		GUILayout.BeginArea(new Rect(Screen.width / 30, Screen.height / 20, Screen.width / 3, Screen.height - Screen.height / 20));
 		GUILayout.FlexibleSpace();
 		GUILayout.Label(Text.phrase(0));
 		GUILayout.Label(string.Empty);
@@ -37,7 +37,7 @@ public class TexteFake : MonoBehaviour
 	/// texte must name both a scene object and an int field "N" + texte, which is found by
 	/// reflection.
 	/// </summary>
-	public virtual void change(object texte)
+	public virtual void change(string texte)
 	{
 		int n = (int)this.GetType().GetField("N" + texte).GetValue(this);
 		n++;
@@ -48,7 +48,7 @@ public class TexteFake : MonoBehaviour
 		}
 		print(n);
 		this.GetType().GetField("N" + texte).SetValue(this, n);
-		GameObject objet = GameObject.Find((string)texte);
+		GameObject objet = GameObject.Find(texte);
 		if (objet)
 		{
 			Transform image;
@@ -58,7 +58,7 @@ public class TexteFake : MonoBehaviour
             localScale.x = 0;
             objet.transform.localScale = localScale;
             image = objet.transform.Find("image");
-			image.renderer.material.mainTexture = ((Texture)(Resources.Load(texte + n.ToString())));
+			image.renderer.material.mainTexture = (Texture)Resources.Load(texte + n);
             HOTween.To(objet.transform, 0.5f, "localScale", new Vector3(1, 1, 1));
 		}
 	}

@@ -27,15 +27,15 @@ public class titlePoucet : MonoBehaviour
 		{
 			// n is advanced before use, so the first picture is the one after the random start.
 			n = (n + 1) % 5;
-			transform.rotation = Quaternion.EulerAngles((float)(0), (float)(0), -0.1f);
+			transform.rotation = Quaternion.EulerAngles(0, 0, -0.1f);
 			transform.position = new Vector3(-8, -2.5f, -2);
-			gameObject.renderer.material.mainTexture = ((Texture)(Resources.Load("image/poucet_" + n)));
+			gameObject.renderer.material.mainTexture = (Texture)Resources.Load("image/poucet_" + n);
 			// Size follows the picture at 800 pixels per unit, e.g. 1600 x 800 gives 2 x 1.
 			transform.localScale = new Vector2(renderer.material.mainTexture.width / 800f, renderer.material.mainTexture.height / 800f);
             HOTween.To(transform, 4, new TweenParms().Prop("position", new Vector3(-1, -2.5f, -2)).Ease(EaseType.Linear));
             HOTween.To(transform, 4, new TweenParms().Prop("position", new Vector3(8, -4, -2)).Ease(EaseType.Linear).Delay(4));
             // Radians: the sway is about ±5.7°, 30 half-swings of 0.3 s each.
-            HOTween.To(transform, 0.3f, new TweenParms().Prop("rotation", Quaternion.EulerAngles((float)(0), (float)(0), 0.1f)).Ease(EaseType.EaseInOutQuad).Loops(30, LoopType.Yoyo));
+            HOTween.To(transform, 0.3f, new TweenParms().Prop("rotation", Quaternion.EulerAngles(0, 0, 0.1f)).Ease(EaseType.EaseInOutQuad).Loops(30, LoopType.Yoyo));
 		}
 		time++;
 		if (Input.GetKeyDown(KeyCode.Escape))
