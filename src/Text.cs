@@ -91,8 +91,7 @@ public class Text : MonoBehaviour
 	/// </summary>
 	public static string phrase(int numero, int bout)
 	{
-		string retour = "#######";
-		retour = lines[numero];
+		string retour = lines[numero];
 		if (bout == 1)
 		{
 			retour = retour.Substring(1, retour.IndexOf("*") - 1);

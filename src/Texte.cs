@@ -234,12 +234,12 @@ public partial class Texte : MonoBehaviour
 	{
 		if (ligne.IndexOf("+") > -1)
 		{
-			string str1 = ligne.Substring(0, ligne.IndexOf("+"));
-			string retour2 = ligne.Substring(ligne.IndexOf("+") + 1);
-			GUILayout.Label(str1);
+			string avant = ligne.Substring(0, ligne.IndexOf("+"));
+			string apres = ligne.Substring(ligne.IndexOf("+") + 1);
+			GUILayout.Label(avant);
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
-			sautDeLigne(retour2, horizontal);
+			sautDeLigne(apres, horizontal);
 		}
 		else
 		{
